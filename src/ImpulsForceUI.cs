@@ -35,7 +35,7 @@ public class ImpulsForceUI : MonoBehaviour
         }
         else
         {
-            var gradientT = (arrowImpulseForceAmountNormalized - 0.7f) / 0.5f;
+            var gradientT = (arrowImpulseForceAmountNormalized - 0.5f) / 0.5f;
             fillImage.color = Color.Lerp(middleColor, endColor, gradientT);
         }
     }
