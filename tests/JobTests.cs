@@ -143,6 +143,8 @@ public class JobTests : Play
         Assert.DoesNotContain("I took", output.ToString());
         Steps("30");
         Assert.Contains("I took 1 damage! I have 2 health.", output.ToString());
+        Steps("30");
+        Assert.Contains("Heart1: sprite heart_full (x2)", Engine.Describe());
     }
 
     [Fact]
