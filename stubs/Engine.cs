@@ -54,6 +54,7 @@ namespace UnityEngine
             (Time.timeScale, Time.time, Quit) = (1, 0, false);
             _destroys.Clear();
             Keys.Clear();
+            _previous.Clear();
             Load(SceneIndex(scene));
         }
 
@@ -272,17 +273,12 @@ namespace UnityEngine
             foreach (var trigger in Colliders().Where(c => c.isTrigger && c.enabled && c != mover).ToList())
             {
                 var inside = mover.Overlaps(trigger);
-                if (inside == _touching.Contains((mover, trigger)))
+                if (inside ? !_touching.Add((mover, trigger)) : !_touching.Remove((mover, trigger)))
                 {
                     continue;
                 }
 
                 var message = inside ? "OnTriggerEnter" : "OnTriggerExit";
-                if (!_touching.Add((mover, trigger)))
-                {
-                    _touching.Remove((mover, trigger));
-                }
-
                 Message(trigger.gameObject, message, mover);
                 Message(mover.gameObject, message, trigger);
             }

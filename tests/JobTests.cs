@@ -24,7 +24,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void WPlayerWalksForwardAndRunsWithLeftShift()
+    public void WWalksForwardAndLeftShiftRunsFaster()
     {
         Start("Tutorial", "10 W");
         Assert.Equal(new Vector3(0, 1, 2), Find("Player").transform.position);
