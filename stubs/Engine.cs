@@ -96,7 +96,7 @@ namespace UnityEngine
             if (Time.timeScale > 0)
             {
                 Send("FixedUpdate");
-                Scene().SelectMany(g => g._components).ToList().ForEach(c => c.Step());
+                Components().ForEach(c => c.Step());
             }
 
             Send("Update");
@@ -162,10 +162,12 @@ namespace UnityEngine
 
         internal static List<GameObject> Scene() => _objects.Where(g => g.activeInHierarchy && g.InScene).ToList();
 
-        internal static IEnumerable<Collider> Colliders() => Scene().SelectMany(g => g._components).OfType<Collider>();
+        internal static List<Component> Components() => Scene().SelectMany(g => g._components).ToList();
+
+        internal static IEnumerable<Collider> Colliders() => Components().OfType<Collider>();
 
         private static List<MonoBehaviour> Behaviours() =>
-            Scene().SelectMany(g => g._components).OfType<MonoBehaviour>().Where(b => b.enabled).ToList();
+            Components().OfType<MonoBehaviour>().Where(b => b.enabled).ToList();
 
         private static void StartAll()
         {

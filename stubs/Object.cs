@@ -26,7 +26,7 @@ namespace UnityEngine
         public static void DontDestroyOnLoad(Object target) => ((GameObject)target)._keep = true;
 
         public static T FindObjectOfType<T>() where T : Object =>
-            Engine.Scene().SelectMany(g => g._components).OfType<T>().FirstOrDefault();
+            Engine.Components().OfType<T>().FirstOrDefault();
 
         /// <summary>
         /// Clones the whole hierarchy of a GameObject or of a component's object, and points every
@@ -118,7 +118,7 @@ namespace UnityEngine
         /// <summary>
         /// A prefab's hierarchy is kept out of the scene: never updated, found or hit.
         /// </summary>
-        internal bool InScene => transform.parent == null ? !_prefab : transform.parent.gameObject.InScene;
+        internal bool InScene => !Root._prefab;
 
         internal GameObject Root => transform.parent == null ? this : transform.parent.gameObject.Root;
 
