@@ -43,7 +43,7 @@ public class EnemyAI : MonoBehaviour
             return;
         }
 
-        if (DistanceToPlayer.sqrMagnitude <= meleeAttackRange)
+        if (DistanceToPlayer.sqrMagnitude <= meleeAttackRange * meleeAttackRange)
         {
             StartCoroutine(InitiateAttack());
         }
@@ -71,7 +71,7 @@ public class EnemyAI : MonoBehaviour
         yield return StartCoroutine(_attack.StartAttack());
 
         // Attack
-        if (DistanceToPlayer.sqrMagnitude <= meleeAttackRange)
+        if (DistanceToPlayer.sqrMagnitude <= meleeAttackRange * meleeAttackRange)
         {
             _playerHealth.TakeDamage(_attack.Damage);
         }

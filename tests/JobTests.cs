@@ -136,14 +136,14 @@ public class JobTests : Play
     public void SpawnedEnemyWalksToThePlayerAndStrikesAfterItsWindUp()
     {
         var output = Output();
-        Start("Level1", "200");
+        Start("Level1", "100");
         var enemy = Find("Enemy(Clone)").transform;
-        Assert.InRange(Vector3.Distance(enemy.position, Find("Player").transform.position), 3f, 3.17f);
+        Assert.InRange(Vector3.Distance(enemy.position, Find("Player").transform.position), 9.5f, 10f);
         Assert.NotNull(Find("Sphere"));
         Assert.DoesNotContain("I took", output.ToString());
         Steps("30");
         Assert.Contains("I took 1 damage! I have 2 health.", output.ToString());
-        Steps("30");
+        Steps("130");
         Assert.Contains("Heart1: sprite heart_full (x2)", Engine.Describe());
     }
 
