@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Tracks arrows per refill. In the tutorial, each completed refill becomes a scoreboard entry.

@@ -31,13 +31,6 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>
-    /// Named by SpawnPoint's using directive; nothing of it is called.
-    /// </summary>
-    public static class Random
-    {
-    }
-
     public class Camera : Behaviour
     {
         /// <summary>
