@@ -60,7 +60,7 @@ public class GameLoopManager : MonoBehaviour
         // Only tutorial rounds feed the high-score board.
         if (inTutorial)
         {
-            Singleton<ScoreboardUI>.Instance.AddScore(ScoreManager.Instance.Points);
+            ScoreboardUI.Instance.AddScore(ScoreManager.Instance.Points);
         }
     }
 
