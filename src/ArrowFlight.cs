@@ -23,10 +23,10 @@ public class ArrowFlight : MonoBehaviour
 
     private void FixedUpdate()
     {
-        _updateRotationInAir();
+        UpdateRotationInAir();
     }
 
-    private void _updateRotationInAir()
+    private void UpdateRotationInAir()
     {
         // LookRotation needs a non-zero direction, and a stuck (kinematic) arrow keeps its pose.
         if (_rb.isKinematic || _rb.velocity == Vector3.zero)
