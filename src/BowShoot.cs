@@ -33,9 +33,8 @@ public class BowShoot : MonoBehaviour
     {
         get
         {
-            var drawProgress = _drawProgress / DrawTime;
             // Under 1 s of draw gives 1 damage, under 1.8 s gives 2, and longer gives 3.
-            return drawProgress switch
+            return DrawProgress switch
             {
                 < 0.5f => 1,
                 < 0.9f => 2,
@@ -77,13 +76,13 @@ public class BowShoot : MonoBehaviour
             }
 
             // The animator speed is 0, so the draw pose is scrubbed directly from progress.
-            animator.Play("ChargeBow", 0, _drawProgress / DrawTime);
+            animator.Play("ChargeBow", 0, DrawProgress);
         }
 
         if (Input.GetMouseButtonUp(0))
         {
-            ShootArrow(_drawProgress / DrawTime);
-            print(_drawProgress / DrawTime);
+            ShootArrow(DrawProgress);
+            print(DrawProgress);
             _isHolding = false;
             _drawProgress = 0f;
             animator.Play("ChargeBow", 0, 0);
